@@ -15,7 +15,7 @@ public class PlaneHangar : MonoBehaviour
     {   
         // Destroyed planes compare equal to null, so they are removed and their slots are freed
         // for respawns.
-        if (currentPlanes.Contains(null))
+        if (currentPlanes.Exists(plane => plane == null))
         {
             currentPlanes.RemoveAll(plane => plane == null);
         }

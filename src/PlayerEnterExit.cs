@@ -51,10 +51,8 @@ public class PlayerEnterExit : MonoBehaviour
         {
             PlayerPrefs.SetInt("HighestLevel", PlayerPrefs.GetInt("CurrentLevel") + 1);
         }
-        // Takes over steering; targetPos is a world position here, yet playerFly treats it as a
-        // screen point.
         _playerFly.overide = true;
-        _playerFly.targetPos = Circinae.transform.position;
+        _playerFly.targetPos = _playerFly.cam.WorldToScreenPoint(Circinae.transform.position);
         _playerFly.flySpeed = 9;
         yield return new WaitForSeconds(3);
         _playerFly.flySpeed = 11;
