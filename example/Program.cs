@@ -67,10 +67,11 @@ public static class Program
         Transform player = Scenes.player.transform;
         Slider bombs = Scenes.bombBar;
         return $"[level {Engine.scene}] t={Engine.time:0.00} player {Place(player)} heading {player.rotation.eulerAngles.z:0} speed {Scenes.player.GetComponent<playerFly>().flySpeed:0.#}"
+            + $" (needle {Scenes.needle.GetComponent<RectTransform>().rotation.eulerAngles.z:0})"
             + $" | health {Scenes.healthBar.value:0}/{Scenes.healthBar.maxValue:0} bombs {bombs.value:0}/{bombs.maxValue:0} | money {Scenes.money.GetComponent<Text>().text ?? "$0"}"
             + $" | Circinae {Place(Scenes.carrier.transform)} | radar arrow {(Scenes.arrow.transform.rotation.eulerAngles.z + 90) % 360:0}"
             + $" | enemy planes {string.Join(" ", GameObject.FindGameObjectsWithTag("EnemyPlane").Select(p => Place(p.transform)))}"
-            + Environment.NewLine + "  console: " + Scenes.consol.GetComponent<Text>().text;
+            + $" | scenery {GameObject.FindGameObjectsWithTag("Terrain").Length}" + Environment.NewLine + "  console: " + Scenes.consol.GetComponent<Text>().text;
     }
 
     static string Place(Transform t)
