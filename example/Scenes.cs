@@ -124,7 +124,7 @@ public static class Scenes
         follow.minSize = 8;
         follow.maxSize = 20;
         shoot.projectile = bullet;
-        shoot.projectileSpeed = 1500;
+        shoot.projectileSpeed = 30;
         shoot.Fire1 = player.transform;
         shoot.Fire2 = player.transform;
         shoot.maxBombs = 3;
@@ -132,7 +132,7 @@ public static class Scenes
         shoot.slider = bombBar;
         shoot.bombPrefab = bomb;
         beamGun.projectile = beam;
-        beamGun.projectileSpeed = 1500;
+        beamGun.projectileSpeed = 30;
         beamGun.Fire = player.transform;
         die.healthBar = healthBar;
         die.maxHealth = 10;

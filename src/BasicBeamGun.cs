@@ -11,9 +11,7 @@ public class BasicBeamGun : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             GameObject clone = Instantiate(projectile, Fire.position, transform.rotation);
-            // Speed is scaled by the frame time of the click frame, so the launch speed varies
-            // with frame rate.
-            clone.GetComponent<Rigidbody2D>().velocity = transform.right * projectileSpeed * Time.deltaTime;
+            clone.GetComponent<Rigidbody2D>().velocity = transform.right * projectileSpeed;
             Destroy(clone, 5);
 
         }

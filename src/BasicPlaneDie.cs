@@ -28,6 +28,11 @@ public class BasicPlaneDie : MonoBehaviour
     public void ChangeHealth(int damage)
     {
         timer = 0;
+        // A plane already at zero is removed at the end of the frame; later hits pay nothing more.
+        if (health < 1)
+        {
+            return;
+        }
         health += damage;
         Debug.Log(health);
         // Health of zero or below kills the plane, pays out value and removes the object.

@@ -22,8 +22,11 @@ public class PlayerDie : MonoBehaviour
         if (timer > repairTime)
         {
             timer = 0;
-            // Regen is not capped at maxHealth, and death at zero health is not handled here.
-            changeHealth(1);
+            // Regen stops at maxHealth; death at zero health is not handled here.
+            if (currentHealth < maxHealth)
+            {
+                changeHealth(1);
+            }
         }
 
     }

@@ -162,7 +162,7 @@ public class JobTests
         Engine.Frame();
         Assert.Equal(2, Count("Bullet"));
         Vector2 velocity = GameObject.FindGameObjectWithTag("Bullet").GetComponent<Rigidbody2D>().velocity;
-        Assert.Equal(30, velocity.x * Scenes.player.transform.right.x + velocity.y * Scenes.player.transform.right.y, 2);
+        Assert.Equal(Scenes.player.GetComponent<PlayerShoot>().projectileSpeed, velocity.x * Scenes.player.transform.right.x + velocity.y * Scenes.player.transform.right.y, 2);
         Assert.Equal(1, Count("Bomb"));
         Assert.Equal(2, Scenes.bombBar.value);
     }
@@ -203,6 +203,8 @@ public class JobTests
         Open(1);
         Assert.Equal(10, Scenes.healthBar.value);
         Assert.Equal(10, Scenes.healthBar.maxValue);
+        Wait(5.1f);
+        Assert.Equal(10, Scenes.healthBar.value);
         Scenes.player.GetComponent<PlayerDie>().changeHealth(-3);
         Assert.Equal(7, Scenes.healthBar.value);
         Wait(5.1f);
@@ -267,6 +269,8 @@ public class JobTests
         Input.mouseDown = true;
         Engine.Frame();
         Assert.Equal(1, Count("Beam"));
+        Vector2 velocity = GameObject.FindGameObjectWithTag("Beam").GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal(Scenes.player.GetComponent<BasicBeamGun>().projectileSpeed, Vector3.Distance(velocity, new Vector3(0, 0, 0)), 2);
     }
 
     [Fact]
