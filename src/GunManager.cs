@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Lives in BasicGun.cs, but the component is named GunManager.
-/// </summary>
 public class GunManager : MonoBehaviour
 {
     // Start is called before the first frame update
