@@ -17,7 +17,6 @@ public class BasicPlaneFollow : MonoBehaviour
 
     void FixedUpdate()
     {
-        Vector2 mousePosition = Input.mousePosition;
         Vector3 dif = player.transform.position - transform.position;
         float angle = Mathf.Atan2(dif.y, dif.x) * 180 / Mathf.PI; // get angle
         // Rotates about its own forward axis, unlike the other fliers, which use the world z axis.

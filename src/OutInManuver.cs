@@ -19,7 +19,6 @@ public class OutInManuver : MonoBehaviour
 
     void FixedUpdate()
     {
-        Vector2 mousePosition = Input.mousePosition;
         Vector3 dif = player.transform.position - transform.position;
         // A negative swing reverses the heading, so the plane flies away from the target.
         dif = dif * swing;
