@@ -58,9 +58,7 @@ public class BasicTurret : MonoBehaviour
                 closestTarget = go;
             }
         }
-        {
-            target = closestTarget;
-        }
+        target = closestTarget;
     }
     private void shoot()
     {

@@ -21,7 +21,7 @@ public class TerrainSpawner : MonoBehaviour
         for (int index = 0; index <= 3; index++)
         {
             // currentBlocks needs at least four entries.
-            if ((!pastBlocks.Contains(currentBlocks[index].blockOrigin)))
+            if (!pastBlocks.Contains(currentBlocks[index].blockOrigin))
             {
                 createBlock(currentBlocks[index]);
                 pastBlocks.Add(currentBlocks[index].blockOrigin);
