@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test for each job in shared/jobs.md, then the rules the jobs rest on, run through the example's
+/// One test for each job the game does, then the rules the jobs rest on, run through the example's
 /// scenes and the stand-in's frame loop with input given as a player gives it.
 /// </summary>
 public class JobTests
